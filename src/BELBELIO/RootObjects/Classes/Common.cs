@@ -13,7 +13,6 @@ using System.Windows;// This hooks up the rendering capability
 using System.Windows.Media;// This hooks up the rendering capability
 using System.Windows.Media.Imaging;// This hooks up the rendering capability
 using Microsoft.Win32;// used for registry key lookups -_isUserLoggedIn
-using RootObjects.Themes;
 using BELBELIO.Modules.Tab_Module;
 using BELBELIO.RootObjects.Controls;
 using BELBELIO.RootObjects.Forms;

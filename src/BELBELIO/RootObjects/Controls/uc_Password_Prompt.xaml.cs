@@ -8,7 +8,7 @@ using System.Windows.Input;
 
 using BELBELIO.AppObjects.Classes;
 using BELBELIO.RootObjects.Classes;
-using BELBELIO.RootObjects.Classes.Notifications_Controller;
+using static BELBELIO.RootObjects.Classes.Notifications_Controller;
 
 namespace BELBELIO.RootObjects.Controls {
     /// <summary>

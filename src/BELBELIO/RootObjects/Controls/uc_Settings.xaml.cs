@@ -8,7 +8,7 @@ using System.Windows.Media;
 
 using BELBELIO.AppObjects.Classes;
 using BELBELIO.RootObjects.Classes;
-using BELBELIO.RootObjects.Classes.Notifications_Controller;
+using static BELBELIO.RootObjects.Classes.Notifications_Controller;
 
 using MenuItem = System.Windows.Controls.MenuItem;
 using MessageBox = System.Windows.MessageBox;

@@ -6,8 +6,8 @@ using System.Windows.Input;
 using System.Windows.Navigation;
 
 using BELBELIO.RootObjects.Classes;
-using BELBELIO.RootObjects.Classes.Notifications_Controller;
-using BELBELIO.RootObjects.Classes.Notifications_Controller.Alert_Objects;
+using static BELBELIO.RootObjects.Classes.Notifications_Controller;
+using static BELBELIO.RootObjects.Classes.Notifications_Controller.Alert_Objects;
 
 using BELBELIO.RootObjects.Controls;
 
@@ -135,7 +135,7 @@ namespace BELBELIO.RootObjects.Forms
             if (cS_Alert_Object.Alert_Object != null && !cS_Alert_Object.showToast)
             {
                 //Add it to the stack
-                Notification_Stack.Children.Add(cS_Alert_Object.Alert_Object);
+                Notification_Stack.Children.Add((UIElement)cS_Alert_Object.Alert_Object);
             }
             // Keeps the newest entry in view.
             Notification_Stack_Scroller.ScrollToBottom();

@@ -4,8 +4,8 @@ using System.Windows.Controls;
 using BELBELIO.AppObjects.Classes;
 
 using BELBELIO.RootObjects.Classes;
-using BELBELIO.RootObjects.Classes.Notifications_Controller;
-using BELBELIO.RootObjects.Classes.Notifications_Controller.Alert_Objects;
+using static BELBELIO.RootObjects.Classes.Notifications_Controller;
+using static BELBELIO.RootObjects.Classes.Notifications_Controller.Alert_Objects;
 
 using BELBELIO.RootObjects.Controls;
 
