@@ -71,14 +71,14 @@ public partial class FileInfoBuilderControl : Page
 
     private void FileProcessor_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
-        var FileInfo = e.Result as string;
         LoadingBar.SetVisibility = Visibility.Collapsed;
-        Detections_Output.Text = FileInfo;
+        // Reading e.Result after GetFileInfo threw would throw again, so its message is shown instead.
+        Detections_Output.Text = e.Error != null ? e.Error.Message : e.Result as string;
     }
 
     /// <summary>
     /// A blank path gives an empty report. A missing or unreadable file makes the version and hash
-    /// calls throw, and the exception reaches the worker.
+    /// calls throw; the worker hands the exception to RunWorkerCompleted, which shows its message.
     /// </summary>
     private string GetFileInfo(string FilePath)
     {
@@ -304,10 +304,10 @@ public partial class FileInfoBuilderControl : Page
     {
         // Tries the names in order and keeps the first hit. Returns "" when none is found, never
         // null.
-        var Output = RootObjects.Classes.Common.FindFilePath("BELBELIO_IntuneWinBuilder_UI.exe");
-        if (Output == null || Output == "") Output = RootObjects.Classes.Common.FindFilePath("IntuneWinBuilder_UI.exe");
-        if (Output == null || Output == "") Output = RootObjects.Classes.Common.FindFilePath("STCMIWBUI.exe");
-        if (Output == null || Output == "") Output = RootObjects.Classes.Common.FindFilePath("IWBUI.exe");
+        var Output = RootObjects.Classes.Common.FindFilePath("BELBELIO_IntuneWinBuilder_UI.exe", includeSearchInResponse: false);
+        if (Output == null || Output == "") Output = RootObjects.Classes.Common.FindFilePath("IntuneWinBuilder_UI.exe", includeSearchInResponse: false);
+        if (Output == null || Output == "") Output = RootObjects.Classes.Common.FindFilePath("STCMIWBUI.exe", includeSearchInResponse: false);
+        if (Output == null || Output == "") Output = RootObjects.Classes.Common.FindFilePath("IWBUI.exe", includeSearchInResponse: false);
         Output ??= "";
         return Output;
     }
