@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using BELBELIO;
+using BELBELIO.RootObjects.Classes;
 using Xunit;
 using static BELBELIO.RootObjects.Classes.xDoc_Controller;
 
@@ -15,7 +16,7 @@ namespace BELBELIO_RootObjects.Tests
             "MainWindowScale", "MainWindowBackGroundGradient1", "MainWindowBackGroundGradient2", "MainWindowBackGroundLinearGradientBrushOpacity",
             "TitleFrameFontFamily", "TitleFrameFontSize", "TitleFrameScale", "TitleFrameForegroundColor", "TitleFrameBackGroundGradient1", "TitleFrameBackGroundGradient2", "TitleFrameBackGroundLinearGradientBrushOpacity",
             "ContentFrameFontFamily", "ContentFrameFontSize", "ContentFrameScale", "ContentFrameForegroundColor", "ContentFrameBackGroundGradient1", "ContentFrameBackGroundGradient2", "ContentFrameBackGroundLinearGradientBrushOpacity", "ContentFrameBackGroundLinearGradientBrushHighlighterOpacity",
-            "NotificationFrameFontFamily", "NotificationFrameFontSize", "NotificationFrameForegroundColor", "NotificationFrameBackGroundGradient1", "NotificationFrameBackGroundGradient2", "NotificationFrameBackGroundLinearGradientBrushOpacity",
+            "NotificationFrameFontFamily", "NotificationFrameFontSize", "NotificationFrameScale", "NotificationFrameForegroundColor", "NotificationFrameBackGroundGradient1", "NotificationFrameBackGroundGradient2", "NotificationFrameBackGroundLinearGradientBrushOpacity",
             "BordersForegroundColor", "BordersBackGroundGradient1", "BordersBackGroundGradient2", "BordersBackGroundLinearGradientBrushOpacity", "BordersBackGroundLinearGradientBrushHighlighterOpacity"
         };
 
@@ -44,6 +45,12 @@ namespace BELBELIO_RootObjects.Tests
             nodeUpdate("Theme/ContentFrameScale", "1.1", theme);
             Assert.Equal("1.1", nodeValue("Theme/ContentFrameScale", "", theme));
             Assert.Equal("none", nodeValue("Theme/NotANode", "none", theme));
+
+            // The notification scale has its own node, apart from the notification font size.
+            Themes_Controller.Current_Theme = theme;
+            Themes_Controller.NotificationFrameScale = 2;
+            Assert.Equal(2, Themes_Controller.NotificationFrameScale);
+            Assert.Equal(11, Themes_Controller.NotificationFrameFontSize);
         }
 
         [Fact]

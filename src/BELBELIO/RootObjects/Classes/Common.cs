@@ -115,7 +115,7 @@ namespace BELBELIO.RootObjects.Classes
 
             // Everything after ";component/" is read as the resource path, so imagepath must not
             // start with a slash. It is appended unchanged.
-            string accestoken = Assembly.GetExecutingAssembly().FullName ?? "";
+            string accestoken = Assembly.GetExecutingAssembly().GetName().Name ?? "";
             var t = new Uri("pack://application:,,,/" + accestoken + ";component/" + imagepath);
             return t;
         }
@@ -175,9 +175,10 @@ namespace BELBELIO.RootObjects.Classes
             {
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 // Manifest resource names use dots for folders. For example, NameSpace "App" and
-                // path "Data/help.txt" give "App.Data.help.txt".
-                string resourceName = NameSpace + "." + path.Replace("/", ".");
-                Stream stream = assembly.GetManifestResourceStream(resourceName);
+                // path "Data/help.txt" give "App.Data.help.txt". An empty NameSpace stands for the
+                // root namespace.
+                string resourceName = (NameSpace == "" ? RootClass.Namespace() : NameSpace) + "." + path.Replace("/", ".");
+                using Stream stream = assembly.GetManifestResourceStream(resourceName);
                 StreamReader? reader = null;
 
                 if (stream != null)
@@ -458,6 +459,7 @@ namespace BELBELIO.RootObjects.Classes
                             StartInfo = pStartInfo
                         };
                         p.Start();
+                        P = p;
                     }
                     catch (Exception ex)
                     {
@@ -662,7 +664,8 @@ namespace BELBELIO.RootObjects.Classes
         {
             // OpenSubKey returns null for a missing key. An access failure throws and is left to
             // the caller.
-            return (baseKey.OpenSubKey(subKeyName) != null);
+            using RegistryKey? subKey = baseKey.OpenSubKey(subKeyName);
+            return (subKey != null);
         }
         /// <summary>
         /// Creates a backup copy of the specified file in a "Backup" subdirectory, appending a timestamp to the

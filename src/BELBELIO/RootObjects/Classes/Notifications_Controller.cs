@@ -41,14 +41,18 @@ namespace BELBELIO.RootObjects.Classes
             // Newest entries go first. The cap is checked against the old length, so the text can
             // pass 9000 once, and the next call keeps only the first 9000 characters, dropping the
             // oldest. Example: 8990 characters plus a 40-character entry and "\r\n" stay as 9032,
-            // and the following entry trims back to 9000.
-            if (Application_Logs.Length > 9000)
+            // and the following entry trims back to 9000. The lock keeps an entry logged from
+            // WriteFile's pool thread from being lost to one logged at the same time.
+            lock (Application_Logs_Lock)
             {
-                Application_Logs = (alert + "\r\n" + Application_Logs).Substring(0, 9000);
-            }
-            else
-            {
-                Application_Logs = alert + "\r\n" + Application_Logs;
+                if (Application_Logs.Length > 9000)
+                {
+                    Application_Logs = (alert + "\r\n" + Application_Logs).Substring(0, 9000);
+                }
+                else
+                {
+                    Application_Logs = alert + "\r\n" + Application_Logs;
+                }
             }
 
             if (cS_Alert.writeLogFile)
@@ -62,6 +66,7 @@ namespace BELBELIO.RootObjects.Classes
         /// Newest-first text of recent alerts, kept near 9000 characters by Application_Log_Update.
         /// </summary>
         public string Application_Logs = "";
+        private readonly object Application_Logs_Lock = new object();
         /// <summary>
         /// Represents the global notification controller used to manage and display application notifications
         /// throughout the system.
@@ -126,9 +131,9 @@ namespace BELBELIO.RootObjects.Classes
                     Return_Text = ex.Message;
                 }
 
-                // The timeout is checked after each attempt and before the pause, so a locked file
+                // The timeout is checked after each failed attempt and before the pause, so a locked file
                 // is tried about once a second for just over 30 seconds.
-                if (stopwatch.ElapsedMilliseconds > 30000)
+                if (file_written == false && stopwatch.ElapsedMilliseconds > 30000)
                 {
                     // writeLogFile is false so that reporting the failure does not queue another
                     // append to the same file and start another 30-second retry loop.

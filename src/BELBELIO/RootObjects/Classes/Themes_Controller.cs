@@ -157,7 +157,7 @@ namespace BELBELIO.RootObjects.Classes
                 TC.Items.Add(themeEntry);
             }
 
-            var sortByContent = new System.ComponentModel.SortDescription("Content", System.ComponentModel.ListSortDirection.Ascending);
+            var sortByContent = new System.ComponentModel.SortDescription("Display_Name", System.ComponentModel.ListSortDirection.Ascending);
             TC.Items.SortDescriptions.Add(sortByContent);
         }
         public static Brush? getNodeBrush(string NodeName)
@@ -197,15 +197,15 @@ namespace BELBELIO.RootObjects.Classes
             Color? newColor = null;
 
             // Empty or whitespace-only text gives null rather than a colour. An ArgumentException
-            // from the converter also gives null, while any other exception propagates to the
-            // caller.
+            // or FormatException from the converter, as for malformed colour text, also gives
+            // null, while any other exception propagates to the caller.
             if (_Value != null && _Value.Trim() != "")
             {
                 try
                 {
                     newColor = (Color?)ColorConverter.ConvertFromString(_Value);
                 }
-                catch (ArgumentException)
+                catch (Exception e) when (e is ArgumentException || e is FormatException)
                 {
                 }
             }
@@ -419,7 +419,7 @@ namespace BELBELIO.RootObjects.Classes
         }
         public static FontFamily? NotificationFrameFontFamily { get => getNodeFont("NotificationFrameFontFamily"); set { if (value != null) setNodeFont((FontFamily)value, "NotificationFrameFontFamily"); } }
         public static double NotificationFrameFontSize { get => getNodeDouble("NotificationFrameFontSize"); set => setNodeDouble(Convert.ToDouble(value), "NotificationFrameFontSize"); }
-        public static double NotificationFrameScale { get => getNodeDouble("NotificationFrameFontSize"); set => setNodeDouble(Convert.ToDouble(value), "NotificationFrameFontSize"); }
+        public static double NotificationFrameScale { get => getNodeDouble("NotificationFrameScale"); set => setNodeDouble(Convert.ToDouble(value), "NotificationFrameScale"); }
         public static Brush? NotificationFrameForegroundColor { get => getNodeBrush("NotificationFrameForegroundColor"); set { if (value != null) setNodeBrush(value.ToString(), "NotificationFrameForegroundColor"); } }
         public static Color? NotificationFrameBackGroundGradient1 { get => getNodeColor("NotificationFrameBackGroundGradient1"); set { if (value != null) setNodeColor((Color)value, "NotificationFrameBackGroundGradient1"); } }
         public static Color? NotificationFrameBackGroundGradient2 { get => getNodeColor("NotificationFrameBackGroundGradient2"); set { if (value != null) setNodeColor((Color)value, "NotificationFrameBackGroundGradient2"); } }

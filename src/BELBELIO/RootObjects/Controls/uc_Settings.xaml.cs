@@ -60,7 +60,7 @@ namespace BELBELIO.RootObjects.Controls {
         }
         private void Log_Button_Click(object sender, RoutedEventArgs e) {
             if (File.Exists(Common.get_exeFilePath() + "\\" + Common.Get_Title(false).Replace(" ", "_").ToString() + ".log") == true) {
-                _ = Process.Start("notepad.exe", Common.get_exeFilePath() + "\\" + Common.Get_Title(false).Replace(" ", "_").ToString() + ".log");
+                Process.Start("notepad.exe", Common.get_exeFilePath() + "\\" + Common.Get_Title(false).Replace(" ", "_").ToString() + ".log")?.Dispose();
             }
         }
         private void Themes_Combo_SelectionChanged(object sender, SelectionChangedEventArgs e) {
