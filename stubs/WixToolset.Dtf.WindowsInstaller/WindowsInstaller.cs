@@ -13,9 +13,9 @@ namespace WixToolset.Dtf.WindowsInstaller
         ReadOnly = 0 // MSIDBOPEN_READONLY
     }
 
-    public class Database
+    public class Database : IDisposable
     {
-        private readonly uint handle;
+        private uint handle;
 
         /// <summary>
         /// Throws where the file does not open as an installer database.
@@ -25,6 +25,13 @@ namespace WixToolset.Dtf.WindowsInstaller
             uint result = NativeMethods.MsiOpenDatabase(filePath, (IntPtr)(int)mode, out handle);
             if (result != 0)
                 throw new InvalidOperationException($"MsiOpenDatabase failed for {filePath}: error {result}");
+        }
+
+        public void Dispose()
+        {
+            if (handle != 0)
+                NativeMethods.MsiCloseHandle(handle);
+            handle = 0;
         }
 
         /// <summary>

@@ -24,6 +24,11 @@ public partial class FileInfoBuilderControl : Page
     /// it. Empty until a file is chosen.
     /// </summary>
     private string FullFilePath = "";
+    /// <summary>
+    /// The worker building the report for the last file chosen. An older worker that finishes after
+    /// it is ignored, so its report does not replace the newer one.
+    /// </summary>
+    private BackgroundWorker FileProcessor;
 
     public FileInfoBuilderControl()
     {
@@ -56,7 +61,7 @@ public partial class FileInfoBuilderControl : Page
         LoadingBar.SetVisibility = Visibility.Visible;
         // The report is built off the UI thread. Since RunWorkerAsync is called from the UI
         // thread, RunWorkerCompleted runs back on it and may touch the controls.
-        var FileProcessor = new BackgroundWorker();
+        FileProcessor = new BackgroundWorker();
         FileProcessor.DoWork += FileProcessor_DoWork;
         FileProcessor.RunWorkerCompleted += FileProcessor_RunWorkerCompleted;
         FileProcessor.RunWorkerAsync(FilePath);
@@ -71,6 +76,7 @@ public partial class FileInfoBuilderControl : Page
 
     private void FileProcessor_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
+        if (sender != FileProcessor) return;
         LoadingBar.SetVisibility = Visibility.Collapsed;
         // Reading e.Result after GetFileInfo threw would throw again, so its message is shown instead.
         Detections_Output.Text = e.Error != null ? e.Error.Message : e.Result as string;
@@ -120,6 +126,7 @@ public partial class FileInfoBuilderControl : Page
             Output += $"Upgrade GUID: {GetMSIInfo(MSI_Database, "UpgradeCode")}{Environment.NewLine}";
             Output +=
                 $"InstalledProductName: {GetMSIInfo(MSI_Database, "InstalledProductName")}{Environment.NewLine}";
+            MSI_Database?.Dispose();
         }
 
         Output += $"CreationTime: {FI.CreationTime} - (UTC: {FI.CreationTimeUtc}){Environment.NewLine}";
@@ -173,7 +180,7 @@ public partial class FileInfoBuilderControl : Page
     {
         using (FileStream stream = File.OpenRead(file))
         {
-            var sha = SHA256.Create();
+            using var sha = SHA256.Create();
             return BitConverter.ToString(sha.ComputeHash(stream)).Replace("-", "").ToUpperInvariant();
         }
     }
@@ -274,7 +281,7 @@ public partial class FileInfoBuilderControl : Page
         // chosen.
         if (File.Exists(ITWBin) && File.Exists(FullFilePath))
         {
-            var TProcess = new Process
+            using var TProcess = new Process
             {
                 StartInfo =
                 {
@@ -339,15 +346,17 @@ public partial class FileInfoBuilderControl : Page
             {
                 if (largeIcons != null)
                 {
-                    SmallIcons[i] = System.Drawing.Icon.FromHandle(largeIcons[i]).Clone() as System.Drawing.Icon;
-                    SmallIcons[i].ToBitmap().Save($"{FolderName}\\Icon{i}.ico");
+                    LargeIcons[i] = System.Drawing.Icon.FromHandle(largeIcons[i]).Clone() as System.Drawing.Icon;
+                    using (var Bitmap = LargeIcons[i].ToBitmap()) Bitmap.Save($"{FolderName}\\Icon{i}.ico");
+                    LargeIcons[i].Dispose();
                     DestroyIcon(largeIcons[i]); // Clean up
                 }
 
                 if (smallIcons != null)
                 {
-                    LargeIcons[i] = System.Drawing.Icon.FromHandle(smallIcons[i]).Clone() as System.Drawing.Icon;
-                    SmallIcons[i].ToBitmap().Save($"{FolderName}\\Icon{i}.ico");
+                    SmallIcons[i] = System.Drawing.Icon.FromHandle(smallIcons[i]).Clone() as System.Drawing.Icon;
+                    using (var Bitmap = SmallIcons[i].ToBitmap()) Bitmap.Save($"{FolderName}\\SmallIcon{i}.ico");
+                    SmallIcons[i].Dispose();
                     DestroyIcon(smallIcons[i]); // Clean up
                 }
             }
