@@ -131,8 +131,8 @@ namespace BELBELIO.RootObjects.Classes
                     Return_Text = ex.Message;
                 }
 
-                // The timeout is checked after each failed attempt and before the pause, so a locked file
-                // is tried about once a second for just over 30 seconds.
+                // The timeout is checked after each failed attempt and before the pause, so a locked
+                // file is tried about once a second for just over 30 seconds.
                 if (file_written == false && stopwatch.ElapsedMilliseconds > 30000)
                 {
                     // writeLogFile is false so that reporting the failure does not queue another
