@@ -115,8 +115,8 @@ namespace BELBELIO.RootObjects.Classes
 
             // Everything after ";component/" is read as the resource path, so imagepath must not
             // start with a slash. It is appended unchanged.
-            string accestoken = Assembly.GetExecutingAssembly().GetName().Name ?? "";
-            var t = new Uri("pack://application:,,,/" + accestoken + ";component/" + imagepath);
+            string assemblyName = Assembly.GetExecutingAssembly().GetName().Name ?? "";
+            var t = new Uri("pack://application:,,,/" + assemblyName + ";component/" + imagepath);
             return t;
         }
         /// <summary>
@@ -784,13 +784,13 @@ namespace BELBELIO.RootObjects.Classes
         /// specified: the application directory, the current directory, the personal documents folder, the temporary
         /// folder, and finally returns the original filename if no file is found. If multiple files with the same name
         /// exist in different locations, the method returns the first match according to the search order.</remarks>
-        /// <param name="fleName">The name of the file to locate, including any relevant file extension.</param>
+        /// <param name="fileName">The name of the file to locate, including any relevant file extension.</param>
         /// <param name="includePersonal">true to include the user's personal documents folder in the search; otherwise, false. The default is false.</param>
         /// <param name="includeTemp">true to include the system's temporary folder in the search; otherwise, false. The default is false.</param>
         /// <param name="includeSearchInResponse">true to return the original filename if the file is not found; otherwise, false. The default is true.</param>
         /// <returns>The full path to the specified file, or the original filename if the file is not found and
         /// includeSearchInResponse is true; otherwise, an empty string if not found and includeSearchInResponse is false.</returns>
-        public static string FindFilePath(string fleName, bool includePersonal = false, bool includeTemp = false, bool includeSearchInResponse = true)
+        public static string FindFilePath(string fileName, bool includePersonal = false, bool includeTemp = false, bool includeSearchInResponse = true)
         {
             // Locations are tried in this order and the first hit wins: the executing assembly
             // folder, the process folder, the current directory, then Documents and TEMP when
@@ -804,9 +804,9 @@ namespace BELBELIO.RootObjects.Classes
                     // Assembly.Location is empty in a single-file app, and FileInfo rejects an
                     // empty path. The try lets the search go on to the next location.
                     FileInfo fI = new FileInfo(Assembly.GetExecutingAssembly().Location);
-                    if (File.Exists($@"{fI.Directory}\{fleName}"))
+                    if (File.Exists($@"{fI.Directory}\{fileName}"))
                     {
-                        response = $@"{fI.Directory}\{fleName}";
+                        response = $@"{fI.Directory}\{fileName}";
                     }
                 }
                 catch { }
@@ -817,9 +817,9 @@ namespace BELBELIO.RootObjects.Classes
                 try
                 {
                     FileInfo fI = new FileInfo((Environment.ProcessPath?.ToString() ?? ""));
-                    if (File.Exists($@"{fI.Directory}\{fleName}"))
+                    if (File.Exists($@"{fI.Directory}\{fileName}"))
                     {
-                        response = $@"{fI.Directory}\{fleName}";
+                        response = $@"{fI.Directory}\{fileName}";
                     }
                 }
                 catch { }
@@ -831,9 +831,9 @@ namespace BELBELIO.RootObjects.Classes
                 {
                     // A relative name resolves against the current directory here, and an absolute
                     // name is matched as it is. Only this branch returns a normalised full path.
-                    if (File.Exists(fleName))
+                    if (File.Exists(fileName))
                     {
-                        response = Path.GetFullPath(fleName);
+                        response = Path.GetFullPath(fileName);
                     }
                 }
                 catch { }
@@ -842,17 +842,17 @@ namespace BELBELIO.RootObjects.Classes
             if (response == "" & includePersonal)
             {
                 string personal = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) ?? "";
-                if (File.Exists($@"{personal}\{fleName}"))
+                if (File.Exists($@"{personal}\{fileName}"))
                 {
-                    response = $@"{personal}\{fleName}";
+                    response = $@"{personal}\{fileName}";
                 }
             }
             // temporary directory
             if (response == "" & includeTemp)
             {
-                if (File.Exists(Environment.GetEnvironmentVariable("TEMP") + @"\" + fleName))
+                if (File.Exists(Environment.GetEnvironmentVariable("TEMP") + @"\" + fileName))
                 {
-                    response = Environment.GetEnvironmentVariable("TEMP") + @"\" + fleName;
+                    response = Environment.GetEnvironmentVariable("TEMP") + @"\" + fileName;
                 }
             }
             // Just in case response
@@ -860,7 +860,7 @@ namespace BELBELIO.RootObjects.Classes
             {
                 // The bare name comes back on a miss, so a caller needs its own File.Exists check
                 // to tell a miss from a hit.
-                response = fleName;
+                response = fileName;
             }
 
             return response;

@@ -107,14 +107,14 @@ namespace BELBELIO.RootObjects.Classes
         public void WriteFile(string vFullName, string vOutputText)
         {
             FileInfo fI = new FileInfo(vFullName);
-            string Directory = fI.DirectoryName ?? "";
+            string directoryName = fI.DirectoryName ?? "";
             Stopwatch stopwatch = Stopwatch.StartNew();
             string Return_Text = "";
 
             // Ensure output directory exists
-            if (!System.IO.Directory.Exists(Directory))
+            if (!Directory.Exists(directoryName))
             {
-                System.IO.Directory.CreateDirectory(Directory);
+                Directory.CreateDirectory(directoryName);
             }
             bool file_written;
             do

@@ -27,15 +27,15 @@ namespace BELBELIO.RootObjects.Classes
         {
             if (string.IsNullOrEmpty(ThemeString))
             {
-                string TF = "CommonThemeV2";
-                string lfn = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\BELBELIO";
+                string themeFileName = "CommonThemeV2";
+                string themeFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\BELBELIO";
 
                 // Holding Left Ctrl while this runs ignores the saved CommonThemeV2 file and loads
                 // the built-in default instead, so a saved theme can be bypassed without deleting
                 // it.
-                if (File.Exists(lfn + @"\" + TF) && !System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftCtrl))
+                if (File.Exists(themeFolder + @"\" + themeFileName) && !System.Windows.Input.Keyboard.IsKeyDown(System.Windows.Input.Key.LeftCtrl))
                 {
-                    Current_Theme = loadDocumentFile(lfn + @"\" + TF);
+                    Current_Theme = loadDocumentFile(themeFolder + @"\" + themeFileName);
                 }
                 else
                 {
@@ -246,7 +246,7 @@ namespace BELBELIO.RootObjects.Classes
         /// This reads and writes the same node as MainWindowBackGroundGradient2, but as a brush
         /// instead of a colour.
         /// </summary>
-        public static Brush? BrushPlaceholder { get => getNodeBrush("MainWindowBackGroundGradient2"); set { if (value != null) setNodeBrush(value.ToString(), "MainWindowBackGroundGradient2"); } }
+        public static Brush? MainWindowBackGroundGradient2Brush { get => getNodeBrush("MainWindowBackGroundGradient2"); set { if (value != null) setNodeBrush(value.ToString(), "MainWindowBackGroundGradient2"); } }
         public static double MainWindowBackGroundLinearGradientBrushOpacity { get => getNodeDouble("MainWindowBackGroundLinearGradientBrushOpacity"); set => setNodeDouble(Convert.ToDouble(value), "MainWindowBackGroundLinearGradientBrushOpacity"); }
         public static LinearGradientBrush? MainWindowBackGroundLinearGradientBrush
         {

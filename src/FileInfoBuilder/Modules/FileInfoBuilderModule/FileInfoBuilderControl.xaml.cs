@@ -187,11 +187,11 @@ public partial class FileInfoBuilderControl : Page
 
     public string SHA256CheckSum(string filePath)
     {
-        using (var SHA256 = System.Security.Cryptography.SHA256.Create())
+        using (var sha = SHA256.Create())
         {
             using (var fileStream = File.OpenRead(filePath))
             {
-                return Convert.ToBase64String(SHA256.ComputeHash(fileStream));
+                return Convert.ToBase64String(sha.ComputeHash(fileStream));
             }
         }
     }
@@ -260,17 +260,17 @@ public partial class FileInfoBuilderControl : Page
     {
         // An open dialog with CheckFileExists off serves as the save picker. The suggested name is
         // the source path plus .txt, e.g. setup.exe.txt.
-        var _BrowseSource = new OpenFileDialog
+        var _BrowseSaveFile = new OpenFileDialog
         {
             Title = "Browse Save File",
             CheckFileExists = false,
             CheckPathExists = true,
             FileName = FullFilePath + ".txt"
         };
-        if (_BrowseSource.ShowDialog() == true)
+        if (_BrowseSaveFile.ShowDialog() == true)
         {
-            if (File.Exists(_BrowseSource.FileName)) File.Delete(_BrowseSource.FileName);
-            File.WriteAllText(_BrowseSource.FileName, Detections_Output.Text);
+            if (File.Exists(_BrowseSaveFile.FileName)) File.Delete(_BrowseSaveFile.FileName);
+            File.WriteAllText(_BrowseSaveFile.FileName, Detections_Output.Text);
         }
     }
 
@@ -332,32 +332,32 @@ public partial class FileInfoBuilderControl : Page
         if (iconCount > 0)
         {
             // Extract the icons
-            var largeIcons = new IntPtr[iconCount];
-            var smallIcons = new IntPtr[iconCount];
+            var largeIconHandles = new IntPtr[iconCount];
+            var smallIconHandles = new IntPtr[iconCount];
 
             // The handles returned here belong to this method, and each one is passed to
             // DestroyIcon after use.
-            ExtractIconEx(filePath, 0, largeIcons, smallIcons, iconCount);
+            ExtractIconEx(filePath, 0, largeIconHandles, smallIconHandles, iconCount);
 
             var LargeIcons = new System.Drawing.Icon[iconCount];
             var SmallIcons = new System.Drawing.Icon[iconCount];
 
             for (var i = 0; i < iconCount; i++)
             {
-                if (largeIcons != null)
+                if (largeIconHandles != null)
                 {
-                    LargeIcons[i] = System.Drawing.Icon.FromHandle(largeIcons[i]).Clone() as System.Drawing.Icon;
+                    LargeIcons[i] = System.Drawing.Icon.FromHandle(largeIconHandles[i]).Clone() as System.Drawing.Icon;
                     using (var Bitmap = LargeIcons[i].ToBitmap()) Bitmap.Save($"{FolderName}\\Icon{i}.ico");
                     LargeIcons[i].Dispose();
-                    DestroyIcon(largeIcons[i]); // Clean up
+                    DestroyIcon(largeIconHandles[i]); // Clean up
                 }
 
-                if (smallIcons != null)
+                if (smallIconHandles != null)
                 {
-                    SmallIcons[i] = System.Drawing.Icon.FromHandle(smallIcons[i]).Clone() as System.Drawing.Icon;
+                    SmallIcons[i] = System.Drawing.Icon.FromHandle(smallIconHandles[i]).Clone() as System.Drawing.Icon;
                     using (var Bitmap = SmallIcons[i].ToBitmap()) Bitmap.Save($"{FolderName}\\SmallIcon{i}.ico");
                     SmallIcons[i].Dispose();
-                    DestroyIcon(smallIcons[i]); // Clean up
+                    DestroyIcon(smallIconHandles[i]); // Clean up
                 }
             }
         }
