@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Xml.Linq;
-using BELBELIO.RootObjects.Classes;
 using System.Windows.Media;
 using System.Windows.Controls;
 using System;
@@ -71,7 +70,7 @@ namespace BELBELIO.RootObjects.Classes
                 }
                 catch (Exception e)
                 {
-                    BELBELIO.RootObjects.Classes.Notifications_Controller.Notifications.NLA(e.Message, Notifications_Controller.Alert_Objects.CE_Alert_Level.General);
+                    Notifications_Controller.Notifications.NLA(e.Message, Notifications_Controller.Alert_Objects.CE_Alert_Level.General);
                 }
             }
         }
@@ -152,8 +151,7 @@ namespace BELBELIO.RootObjects.Classes
 
             foreach (XNode Node in q)
             {
-                CS_Themes_List themeEntry = default; themeEntry.Display_Name = nodeValue(nodeReturn("Name", Node)) ?? "";
-                themeEntry.xNode = Node;
+                CS_Themes_List themeEntry = new CS_Themes_List { Display_Name = nodeValue(nodeReturn("Name", Node)) ?? "", xNode = Node };
                 TC.Items.Add(themeEntry);
             }
 
@@ -181,12 +179,11 @@ namespace BELBELIO.RootObjects.Classes
         /// </summary>
         public static void setNodeBrush(String NodeBrushString, string NodeName)
         {
-            string? val = NodeBrushString.ToString();
             Brush? newBrush = null;
 
-            if (NodeBrushString != null && val != null)
+            if (NodeBrushString != null)
             {
-                nodeUpdate("Theme/" + NodeName, val, Current_Theme);
+                nodeUpdate("Theme/" + NodeName, NodeBrushString, Current_Theme);
                 newBrush = (Brush?)new BrushConverter().ConvertFromString(NodeBrushString);
                 Application.Current.Resources.MergedDictionaries[0][NodeName] = newBrush;
             }
@@ -215,7 +212,7 @@ namespace BELBELIO.RootObjects.Classes
         /// Color.ToString gives the #AARRGGBB form, for example opaque red becomes "#FFFF0000",
         /// which ColorConverter reads back in getNodeColor.
         /// </summary>
-        public static void setNodeColor(Color color, string NodeName) => nodeUpdate("Theme/" + NodeName, color.ToString() ?? "", Current_Theme);
+        public static void setNodeColor(Color color, string NodeName) => nodeUpdate("Theme/" + NodeName, color.ToString(), Current_Theme);
         /// <summary>
         /// Despite the nullable return type, this never returns null. The node text goes straight
         /// to the FontFamily constructor, including when the node is empty.
@@ -235,7 +232,7 @@ namespace BELBELIO.RootObjects.Classes
 
         #region TopLevelSetGet
 
-        public static double MainWindowScale { get => getNodeDouble("MainWindowScale"); set => setNodeDouble(Convert.ToDouble(value), "MainWindowScale"); }
+        public static double MainWindowScale { get => getNodeDouble("MainWindowScale"); set => setNodeDouble(value, "MainWindowScale"); }
         /// <summary>
         /// Setting null is ignored, so the stored colour stays as it was. The same rule holds for
         /// every nullable setter below.
@@ -247,7 +244,7 @@ namespace BELBELIO.RootObjects.Classes
         /// instead of a colour.
         /// </summary>
         public static Brush? MainWindowBackGroundGradient2Brush { get => getNodeBrush("MainWindowBackGroundGradient2"); set { if (value != null) setNodeBrush(value.ToString(), "MainWindowBackGroundGradient2"); } }
-        public static double MainWindowBackGroundLinearGradientBrushOpacity { get => getNodeDouble("MainWindowBackGroundLinearGradientBrushOpacity"); set => setNodeDouble(Convert.ToDouble(value), "MainWindowBackGroundLinearGradientBrushOpacity"); }
+        public static double MainWindowBackGroundLinearGradientBrushOpacity { get => getNodeDouble("MainWindowBackGroundLinearGradientBrushOpacity"); set => setNodeDouble(value, "MainWindowBackGroundLinearGradientBrushOpacity"); }
         public static LinearGradientBrush? MainWindowBackGroundLinearGradientBrush
         {
             get
@@ -293,13 +290,13 @@ namespace BELBELIO.RootObjects.Classes
             }
             set { }
         }
-        public static FontFamily? TitleFrameFontFamily { get => getNodeFont("TitleFrameFontFamily"); set { if (value != null) setNodeFont((FontFamily)value, "TitleFrameFontFamily"); } }
-        public static double TitleFrameFontSize { get => getNodeDouble("TitleFrameFontSize"); set => setNodeDouble(Convert.ToDouble(value), "TitleFrameFontSize"); }
-        public static double TitleFrameScale { get => getNodeDouble("TitleFrameScale"); set => setNodeDouble(Convert.ToDouble(value), "TitleFrameScale"); }
+        public static FontFamily? TitleFrameFontFamily { get => getNodeFont("TitleFrameFontFamily"); set { if (value != null) setNodeFont(value, "TitleFrameFontFamily"); } }
+        public static double TitleFrameFontSize { get => getNodeDouble("TitleFrameFontSize"); set => setNodeDouble(value, "TitleFrameFontSize"); }
+        public static double TitleFrameScale { get => getNodeDouble("TitleFrameScale"); set => setNodeDouble(value, "TitleFrameScale"); }
         public static Brush? TitleFrameForegroundColor { get => getNodeBrush("TitleFrameForegroundColor"); set { if (value != null) setNodeBrush(value.ToString(), "TitleFrameForegroundColor"); } }
         public static Color? TitleFrameBackGroundGradient1 { get => getNodeColor("TitleFrameBackGroundGradient1"); set { if (value != null) setNodeColor((Color)value, "TitleFrameBackGroundGradient1"); } }
         public static Color? TitleFrameBackGroundGradient2 { get => getNodeColor("TitleFrameBackGroundGradient2"); set { if (value != null) setNodeColor((Color)value, "TitleFrameBackGroundGradient2"); } }
-        public static double TitleFrameBackGroundLinearGradientBrushOpacity { get => getNodeDouble("TitleFrameBackGroundLinearGradientBrushOpacity"); set => setNodeDouble(Convert.ToDouble(value), "TitleFrameBackGroundLinearGradientBrushOpacity"); }
+        public static double TitleFrameBackGroundLinearGradientBrushOpacity { get => getNodeDouble("TitleFrameBackGroundLinearGradientBrushOpacity"); set => setNodeDouble(value, "TitleFrameBackGroundLinearGradientBrushOpacity"); }
         public static LinearGradientBrush? TitleFrameBackGroundLinearGradientBrush
         {
             get
@@ -337,14 +334,14 @@ namespace BELBELIO.RootObjects.Classes
             }
             set { }
         }
-        public static FontFamily? ContentFrameFontFamily { get => getNodeFont("ContentFrameFontFamily"); set { if (value != null) setNodeFont((FontFamily)value, "ContentFrameFontFamily"); } }
-        public static double ContentFrameFontSize { get => getNodeDouble("ContentFrameFontSize"); set => setNodeDouble(Convert.ToDouble(value), "ContentFrameFontSize"); }
-        public static double ContentFrameScale { get => getNodeDouble("ContentFrameScale"); set => setNodeDouble(Convert.ToDouble(value), "ContentFrameScale"); }
+        public static FontFamily? ContentFrameFontFamily { get => getNodeFont("ContentFrameFontFamily"); set { if (value != null) setNodeFont(value, "ContentFrameFontFamily"); } }
+        public static double ContentFrameFontSize { get => getNodeDouble("ContentFrameFontSize"); set => setNodeDouble(value, "ContentFrameFontSize"); }
+        public static double ContentFrameScale { get => getNodeDouble("ContentFrameScale"); set => setNodeDouble(value, "ContentFrameScale"); }
         public static Brush? ContentFrameForegroundColor { get => getNodeBrush("ContentFrameForegroundColor"); set { if (value != null) setNodeBrush(value.ToString(), "ContentFrameForegroundColor"); } }
         public static Color? ContentFrameBackGroundGradient1 { get => getNodeColor("ContentFrameBackGroundGradient1"); set { if (value != null) setNodeColor((Color)value, "ContentFrameBackGroundGradient1"); } }
         public static Color? ContentFrameBackGroundGradient2 { get => getNodeColor("ContentFrameBackGroundGradient2"); set { if (value != null) setNodeColor((Color)value, "ContentFrameBackGroundGradient2"); } }
-        public static double ContentFrameBackGroundLinearGradientBrushOpacity { get => getNodeDouble("ContentFrameBackGroundLinearGradientBrushOpacity"); set => setNodeDouble(Convert.ToDouble(value), "ContentFrameBackGroundLinearGradientBrushOpacity"); }
-        public static double ContentFrameBackGroundLinearGradientBrushHighlighterOpacity { get => getNodeDouble("ContentFrameBackGroundLinearGradientBrushHighlighterOpacity"); set => setNodeDouble(Convert.ToDouble(value), "ContentFrameBackGroundLinearGradientBrushHighlighterOpacity"); }
+        public static double ContentFrameBackGroundLinearGradientBrushOpacity { get => getNodeDouble("ContentFrameBackGroundLinearGradientBrushOpacity"); set => setNodeDouble(value, "ContentFrameBackGroundLinearGradientBrushOpacity"); }
+        public static double ContentFrameBackGroundLinearGradientBrushHighlighterOpacity { get => getNodeDouble("ContentFrameBackGroundLinearGradientBrushHighlighterOpacity"); set => setNodeDouble(value, "ContentFrameBackGroundLinearGradientBrushHighlighterOpacity"); }
         public static LinearGradientBrush? ContentFrameBackGroundLinearGradientBrush
         {
             get
@@ -417,13 +414,13 @@ namespace BELBELIO.RootObjects.Classes
             }
             set { }
         }
-        public static FontFamily? NotificationFrameFontFamily { get => getNodeFont("NotificationFrameFontFamily"); set { if (value != null) setNodeFont((FontFamily)value, "NotificationFrameFontFamily"); } }
-        public static double NotificationFrameFontSize { get => getNodeDouble("NotificationFrameFontSize"); set => setNodeDouble(Convert.ToDouble(value), "NotificationFrameFontSize"); }
-        public static double NotificationFrameScale { get => getNodeDouble("NotificationFrameScale"); set => setNodeDouble(Convert.ToDouble(value), "NotificationFrameScale"); }
+        public static FontFamily? NotificationFrameFontFamily { get => getNodeFont("NotificationFrameFontFamily"); set { if (value != null) setNodeFont(value, "NotificationFrameFontFamily"); } }
+        public static double NotificationFrameFontSize { get => getNodeDouble("NotificationFrameFontSize"); set => setNodeDouble(value, "NotificationFrameFontSize"); }
+        public static double NotificationFrameScale { get => getNodeDouble("NotificationFrameScale"); set => setNodeDouble(value, "NotificationFrameScale"); }
         public static Brush? NotificationFrameForegroundColor { get => getNodeBrush("NotificationFrameForegroundColor"); set { if (value != null) setNodeBrush(value.ToString(), "NotificationFrameForegroundColor"); } }
         public static Color? NotificationFrameBackGroundGradient1 { get => getNodeColor("NotificationFrameBackGroundGradient1"); set { if (value != null) setNodeColor((Color)value, "NotificationFrameBackGroundGradient1"); } }
         public static Color? NotificationFrameBackGroundGradient2 { get => getNodeColor("NotificationFrameBackGroundGradient2"); set { if (value != null) setNodeColor((Color)value, "NotificationFrameBackGroundGradient2"); } }
-        public static double NotificationFrameBackGroundLinearGradientBrushOpacity { get => getNodeDouble("NotificationFrameBackGroundLinearGradientBrushOpacity"); set => setNodeDouble(Convert.ToDouble(value), "NotificationFrameBackGroundLinearGradientBrushOpacity"); }
+        public static double NotificationFrameBackGroundLinearGradientBrushOpacity { get => getNodeDouble("NotificationFrameBackGroundLinearGradientBrushOpacity"); set => setNodeDouble(value, "NotificationFrameBackGroundLinearGradientBrushOpacity"); }
         public static LinearGradientBrush? NotificationFrameBackGroundLinearGradientBrush
         {
             get
@@ -463,8 +460,8 @@ namespace BELBELIO.RootObjects.Classes
         public static Brush? BordersForegroundColor { get => getNodeBrush("BordersForegroundColor"); set { if (value != null) setNodeBrush(value.ToString(), "BordersForegroundColor"); } }
         public static Color? BordersBackGroundGradient1 { get => getNodeColor("BordersBackGroundGradient1"); set { if (value != null) setNodeColor((Color)value, "BordersBackGroundGradient1"); } }
         public static Color? BordersBackGroundGradient2 { get => getNodeColor("BordersBackGroundGradient2"); set { if (value != null) setNodeColor((Color)value, "BordersBackGroundGradient2"); } }
-        public static double BordersBackGroundLinearGradientBrushOpacity { get => getNodeDouble("BordersBackGroundLinearGradientBrushOpacity"); set => setNodeDouble(Convert.ToDouble(value), "BordersBackGroundLinearGradientBrushOpacity"); }
-        public static double BordersBackGroundLinearGradientBrushHighlighterOpacity { get => getNodeDouble("BordersBackGroundLinearGradientBrushHighlighterOpacity"); set => setNodeDouble(Convert.ToDouble(value), "BordersBackGroundLinearGradientBrushHighlighterOpacity"); }
+        public static double BordersBackGroundLinearGradientBrushOpacity { get => getNodeDouble("BordersBackGroundLinearGradientBrushOpacity"); set => setNodeDouble(value, "BordersBackGroundLinearGradientBrushOpacity"); }
+        public static double BordersBackGroundLinearGradientBrushHighlighterOpacity { get => getNodeDouble("BordersBackGroundLinearGradientBrushHighlighterOpacity"); set => setNodeDouble(value, "BordersBackGroundLinearGradientBrushHighlighterOpacity"); }
         public static LinearGradientBrush? BordersBackGroundLinearGradientBrush
         {
             get
