@@ -1,5 +1,4 @@
 using System.Reflection;
-using System.Windows;
 
 namespace BELBELIO
 {
@@ -10,10 +9,7 @@ namespace BELBELIO
         /// </summary>
         static public string Namespace()
         {
-            string Root_NameSpace = (System.Reflection.Assembly.GetExecutingAssembly().GetName().Name ?? "");
-
-            return Root_NameSpace;
-
+            return Assembly.GetExecutingAssembly().GetName().Name ?? "";
         }
     }
 }

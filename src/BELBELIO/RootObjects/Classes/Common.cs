@@ -236,7 +236,7 @@ namespace BELBELIO.RootObjects.Classes
             foreach (var item in GetResourcePaths(Assembly.GetExecutingAssembly()).Cast<string>())
             {
                 t += item + Environment.NewLine;
-            };
+            }
 
             return t;
         }
@@ -305,12 +305,11 @@ namespace BELBELIO.RootObjects.Classes
         /// also includes the version number.</returns>
         public static string Get_Title(bool includeVersion = false)
         {
-            string t = Assembly.GetExecutingAssembly().GetName().Name;
-            t = (t != null ? t.ToString().Replace("_", " ") : "");
+            string t = Assembly.GetExecutingAssembly().GetName().Name?.Replace("_", " ") ?? "";
             if (includeVersion)
                 return t + " " + Version_Number(true);
             else
-                return t ?? "";
+                return t;
         }
         /// <summary>
         /// Gets a formatted string containing the current Windows user name, computer name, and application version
@@ -325,7 +324,7 @@ namespace BELBELIO.RootObjects.Classes
         {
             // The text starts with a newline, so it can be appended straight after other text and
             // begins on its own line.
-            string t = (Environment.NewLine ?? "") +
+            string t = Environment.NewLine +
                 "UserName: " + WindowsPrincipal.Identity.Name + Environment.NewLine +
                 "Computer Name: " + Environment.MachineName + Environment.NewLine +
                 Version_Number(false) + Environment.NewLine;
@@ -479,7 +478,7 @@ namespace BELBELIO.RootObjects.Classes
         /// The path does not include the file name.</returns>
         private static string get_rootexePath()
         {
-            FileInfo fI = new FileInfo(Environment.ProcessPath != null ? Environment.ProcessPath.ToString() : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
+            FileInfo fI = new FileInfo(Environment.ProcessPath ?? Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
             return fI.DirectoryName;
         }
         #endregion
@@ -513,7 +512,7 @@ namespace BELBELIO.RootObjects.Classes
                 mailMsg.From = fromAddress;
 
                 // Recipients
-                if (SMTP_TO.IndexOf(";") + 1 != 0)
+                if (SMTP_TO.Contains(';'))
                 {
                     // Multiple addresses
                     foreach (string toAddress in SMTP_TO.Split(';'))
@@ -628,9 +627,9 @@ namespace BELBELIO.RootObjects.Classes
                         // Translate can throw for a SID with no account name. The catch writes the
                         // raw SID instead, so every group still gets a line.
                         IdentityReference identity = group.Translate(typeof(NTAccount));
-                        t = t + identity.ToString() + (Environment.NewLine ?? "");
+                        t = t + identity.ToString() + Environment.NewLine;
                     }
-                    catch (Exception) { t = t + group?.ToString() + (Environment.NewLine ?? ""); }
+                    catch (Exception) { t = t + group?.ToString() + Environment.NewLine; }
                 }
             }
             return t;
@@ -726,15 +725,13 @@ namespace BELBELIO.RootObjects.Classes
         {
             try
             {
-                // height ends up as RenderSize.Height. width is reassigned to RenderSize.Width
-                // inside the constructor call below, so the bitmap and the rectangle both use the
-                // element's own size.
-                double width = source.RenderSize.Height;
-                double height = width;
+                // The bitmap and the rectangle both use the element's own size.
+                double width = source.RenderSize.Width;
+                double height = source.RenderSize.Height;
                 // Sizes are truncated to whole pixels (100.7 becomes 100). 96 DPI maps one
                 // device-independent unit to one pixel, and RenderTargetBitmap takes only Pbgra32.
                 // A zero size makes the constructor throw, which lands in the catch.
-                RenderTargetBitmap renderTargetBitmap = new RenderTargetBitmap((int)(width = source.RenderSize.Width), (int)height, 96d, 96d, PixelFormats.Pbgra32);
+                RenderTargetBitmap renderTargetBitmap = new RenderTargetBitmap((int)width, (int)height, 96d, 96d, PixelFormats.Pbgra32);
                 // Painting through a VisualBrush at (0,0) captures the element without the offset
                 // it has inside its parent, which rendering the element directly would include.
                 VisualBrush sourceBrush = new VisualBrush(source);
@@ -816,7 +813,7 @@ namespace BELBELIO.RootObjects.Classes
             {
                 try
                 {
-                    FileInfo fI = new FileInfo((Environment.ProcessPath?.ToString() ?? ""));
+                    FileInfo fI = new FileInfo(Environment.ProcessPath ?? "");
                     if (File.Exists($@"{fI.Directory}\{fileName}"))
                     {
                         response = $@"{fI.Directory}\{fileName}";
@@ -839,16 +836,16 @@ namespace BELBELIO.RootObjects.Classes
                 catch { }
             }
             // personal documents
-            if (response == "" & includePersonal)
+            if (response == "" && includePersonal)
             {
-                string personal = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) ?? "";
+                string personal = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
                 if (File.Exists($@"{personal}\{fileName}"))
                 {
                     response = $@"{personal}\{fileName}";
                 }
             }
             // temporary directory
-            if (response == "" & includeTemp)
+            if (response == "" && includeTemp)
             {
                 if (File.Exists(Environment.GetEnvironmentVariable("TEMP") + @"\" + fileName))
                 {
@@ -856,7 +853,7 @@ namespace BELBELIO.RootObjects.Classes
                 }
             }
             // Just in case response
-            if (response == "" & includeSearchInResponse)
+            if (response == "" && includeSearchInResponse)
             {
                 // The bare name comes back on a miss, so a caller needs its own File.Exists check
                 // to tell a miss from a hit.

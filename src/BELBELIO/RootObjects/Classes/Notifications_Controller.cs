@@ -37,7 +37,7 @@ namespace BELBELIO.RootObjects.Classes
         {
             // The log line is "<timestamp>: <text>", with the timestamp in the current culture's
             // default format.
-            string alert = cS_Alert.timeStamp.ToString() + ": " + (cS_Alert.Alert_Text);
+            string alert = cS_Alert.timeStamp.ToString() + ": " + cS_Alert.Alert_Text;
             // Newest entries go first. The cap is checked against the old length, so the text can
             // pass 9000 once, and the next call keeps only the first 9000 characters, dropping the
             // oldest. Example: 8990 characters plus a 40-character entry and "\r\n" stay as 9032,
@@ -59,7 +59,7 @@ namespace BELBELIO.RootObjects.Classes
             {
                 // Example: title "My Tool" gives "My_Tool.log" beside the executable. The write is
                 // not awaited, so the caller continues while the append runs on a pool thread.
-                WriteFileAsync(Common.get_exeFilePath() + @"\" + Common.Get_Title().Replace(" ", "_").ToString() + ".log", alert + "\r\n");
+                WriteFileAsync(Common.get_exeFilePath() + @"\" + Common.Get_Title().Replace(" ", "_") + ".log", alert + "\r\n");
             }
         }
         /// <summary>

@@ -29,7 +29,7 @@ namespace BELBELIO.RootObjects.Controls {
             this.Theme_Editor.Text = Themes_Controller.Current_Theme.ToString();
         }
         private void Apply_Theme() {
-            Themes_Controller.LoadTheme(RootClass.Namespace(), this.Theme_Editor.Text.ToString());
+            Themes_Controller.LoadTheme(RootClass.Namespace(), this.Theme_Editor.Text);
         }
         private void Theme_Apply_Button_Click(object sender, RoutedEventArgs e) {
             Apply_Theme();
@@ -38,11 +38,8 @@ namespace BELBELIO.RootObjects.Controls {
         }
         private void Save_Default() {
 
-            string SaveLocation;
-            string CommonTheme;
-
-            CommonTheme = "CommonThemeV2";
-            SaveLocation = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\BELBELIO";
+            string CommonTheme = "CommonThemeV2";
+            string SaveLocation = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\BELBELIO";
 
             if (!Directory.Exists(SaveLocation)) {
                 Directory.CreateDirectory(SaveLocation);
@@ -59,8 +56,8 @@ namespace BELBELIO.RootObjects.Controls {
 
         }
         private void Log_Button_Click(object sender, RoutedEventArgs e) {
-            if (File.Exists(Common.get_exeFilePath() + "\\" + Common.Get_Title(false).Replace(" ", "_").ToString() + ".log") == true) {
-                Process.Start("notepad.exe", Common.get_exeFilePath() + "\\" + Common.Get_Title(false).Replace(" ", "_").ToString() + ".log")?.Dispose();
+            if (File.Exists(Common.get_exeFilePath() + "\\" + Common.Get_Title(false).Replace(" ", "_") + ".log") == true) {
+                Process.Start("notepad.exe", Common.get_exeFilePath() + "\\" + Common.Get_Title(false).Replace(" ", "_") + ".log")?.Dispose();
             }
         }
         private void Themes_Combo_SelectionChanged(object sender, SelectionChangedEventArgs e) {
@@ -76,7 +73,7 @@ namespace BELBELIO.RootObjects.Controls {
             System.Windows.Forms.FontDialog fontDialog = new System.Windows.Forms.FontDialog();
             fontDialog.Font = new System.Drawing.Font(obj_FontFamily.Content.ToString(), Convert.ToSingle(obj_FontSize.Content));
             if (fontDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
-                obj_FontFamily.Content = fontDialog.Font.Name.ToString();
+                obj_FontFamily.Content = fontDialog.Font.Name;
                 obj_FontSize.Content = fontDialog.Font.Size;
             }
         }

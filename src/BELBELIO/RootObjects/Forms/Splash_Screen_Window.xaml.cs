@@ -24,7 +24,7 @@ namespace BELBELIO.RootObjects.Forms
             InitializeComponent();
 
 			// Underscores in the assembly name show as spaces. A null name gives an empty label.
-			string appName = Assembly.GetExecutingAssembly().GetName().Name?.ToString().Replace("_", " ") ?? "";
+			string appName = Assembly.GetExecutingAssembly().GetName().Name?.Replace("_", " ") ?? "";
             Notifications.NLA(appName, CE_Alert_Level.General, "BELBELIO Notification Toast");
             Notifications.NLA(Common.Version_Information(), CE_Alert_Level.General, "BELBELIO Notification Toast");
 
