@@ -26,7 +26,7 @@ namespace BELBELIO.RootObjects.Forms
 		{
 			InitializeComponent();
 
-			Title = BELBELIO.RootObjects.Classes.Common.Get_Title(false);
+			Title = Common.Get_Title(false);
 
 			Load_Initial_Module();
 			// Cleared only after the first module has been navigated to. The splash screen closes
@@ -189,13 +189,13 @@ namespace BELBELIO.RootObjects.Forms
 			// A null Tag takes the expand branch. Any other value except "COLLAPSED" collapses.
 			if (Button_exItems.Tag!=null && Button_exItems.Tag.ToString()!="COLLAPSED")
 			{
-				exItems_Image.Source = BELBELIO.RootObjects.Classes.Common.getResourceImage("RootObjects/Images/expand.png", "");
+				exItems_Image.Source = Common.getResourceImage("RootObjects/Images/expand.png", "");
 				Settings_Button.Visibility = Visibility.Collapsed;
 				Anchor_Button.Visibility = Visibility.Collapsed;
 				Button_exItems.Tag="COLLAPSED";
 			}else
 			{
-				exItems_Image.Source = BELBELIO.RootObjects.Classes.Common.getResourceImage("RootObjects/Images/contract.png", "");
+				exItems_Image.Source = Common.getResourceImage("RootObjects/Images/contract.png", "");
 				Anchor_Button.Visibility = Visibility.Visible;
 				Settings_Button.Visibility = Visibility.Visible;
 				Button_exItems.Tag="EXPANDED";
@@ -213,9 +213,9 @@ namespace BELBELIO.RootObjects.Forms
 			LoadingBar.SetVisibility=Visibility.Hidden;
 			
 			//set the min height of the window
-			BELBELIO.RootObjects.Classes.Common.Main_Window.MinHeight=((System.Windows.Controls.UserControl) ((System.Windows.Controls.ContentControl)BELBELIO.RootObjects.Classes.Common.Main_Window.NavFrame).Content).MinHeight + BELBELIO.RootObjects.Classes.Common.Main_Window.Control_Row.Height.Value + 44;
+			Common.Main_Window.MinHeight=((UserControl)Common.Main_Window.NavFrame.Content).MinHeight + Common.Main_Window.Control_Row.Height.Value + 44;
 			//set the min width of the window
-			BELBELIO.RootObjects.Classes.Common.Main_Window.MinWidth=((System.Windows.Controls.UserControl) ((System.Windows.Controls.ContentControl)BELBELIO.RootObjects.Classes.Common.Main_Window.NavFrame).Content).MinWidth + 8;
+			Common.Main_Window.MinWidth=((UserControl)Common.Main_Window.NavFrame.Content).MinWidth + 8;
 		}
 
 		private void NavFrame_Navigating(object sender, NavigatingCancelEventArgs e)
@@ -229,23 +229,23 @@ namespace BELBELIO.RootObjects.Forms
 			
 			// Both modules are built once and kept in Common, so returning to them reuses the same
 			// instance and its state. Settings gets a new instance each time.
-			if (BELBELIO.RootObjects.Classes.Common.Password_Module==null)
+			if (Common.Password_Module==null)
 			{
-				BELBELIO.RootObjects.Classes.Common.Password_Module = new uc_Password_Prompt();
+				Common.Password_Module = new uc_Password_Prompt();
 			}
 
-			if (BELBELIO.RootObjects.Classes.Common.Tab_Module==null)
+			if (Common.Tab_Module==null)
 			{
-				BELBELIO.RootObjects.Classes.Common.Tab_Module = new uc_Tab_Module();
+				Common.Tab_Module = new uc_Tab_Module();
 			}
 
 			// Protected apps open at the password prompt, not the tabs.
 			if (AppObjects.Classes.AppSpecific.Password_Protected)
 			{
-				NavFrame.Navigate(BELBELIO.RootObjects.Classes.Common.Password_Module);
+				NavFrame.Navigate(Common.Password_Module);
 			}else
 			{
-				NavFrame.Navigate(BELBELIO.RootObjects.Classes.Common.Tab_Module);
+				NavFrame.Navigate(Common.Tab_Module);
 			}
 		}
 
@@ -253,10 +253,10 @@ namespace BELBELIO.RootObjects.Forms
 		{
 			if (Topmost)
 			{
-				Anchor_Image.Source = BELBELIO.RootObjects.Classes.Common.getResourceImage("RootObjects/Images/lock.png", "");
+				Anchor_Image.Source = Common.getResourceImage("RootObjects/Images/lock.png", "");
 			}else
 			{
-				Anchor_Image.Source = BELBELIO.RootObjects.Classes.Common.getResourceImage("RootObjects/Images/unlock.png", "");
+				Anchor_Image.Source = Common.getResourceImage("RootObjects/Images/unlock.png", "");
 			}
 		}
 	}

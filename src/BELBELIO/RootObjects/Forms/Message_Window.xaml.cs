@@ -37,10 +37,10 @@ namespace BELBELIO.RootObjects.Forms
 		{
 			if (Topmost)
 			{
-				Anchor_Image.Source = BELBELIO.RootObjects.Classes.Common.getResourceImage("RootObjects/Images/lock.png", "");
+				Anchor_Image.Source = Common.getResourceImage("RootObjects/Images/lock.png", "");
 			}else
 			{
-				Anchor_Image.Source = BELBELIO.RootObjects.Classes.Common.getResourceImage("RootObjects/Images/unlock.png", "");
+				Anchor_Image.Source = Common.getResourceImage("RootObjects/Images/unlock.png", "");
 			}
 		}
 

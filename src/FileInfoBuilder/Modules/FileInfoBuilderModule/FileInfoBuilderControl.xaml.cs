@@ -10,7 +10,7 @@ using Microsoft.Win32;
 using WixToolset.Dtf.WindowsInstaller;
 using Environment = System.Environment;
 using RootObjects = BELBELIO.RootObjects;
-using static System.Runtime.InteropServices.Marshal;
+using System.Runtime.InteropServices;
 
 namespace FileInfoBuilder.Modules.FileInfoBuilderModule;
 
@@ -285,7 +285,7 @@ public partial class FileInfoBuilderControl : Page
             {
                 StartInfo =
                 {
-                    FileName = ITWBin ?? "", Arguments =
+                    FileName = ITWBin, Arguments =
                         "\"" + FullFilePath + "\""
                 },
                 EnableRaisingEvents = true
@@ -294,11 +294,11 @@ public partial class FileInfoBuilderControl : Page
         }
     }
 
-    [System.Runtime.InteropServices.DllImport("shell32.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-    public static extern uint ExtractIconEx(string lpszFile, int nIconIndex, [System.Runtime.InteropServices.Out] IntPtr[] phiconLarge,
-        [System.Runtime.InteropServices.Out] IntPtr[] phiconSmall, [System.Runtime.InteropServices.In] uint nIcons);
+    [DllImport("shell32.dll", CharSet = CharSet.Auto)]
+    public static extern uint ExtractIconEx(string lpszFile, int nIconIndex, [Out] IntPtr[] phiconLarge,
+        [Out] IntPtr[] phiconSmall, [In] uint nIcons);
 
-    [System.Runtime.InteropServices.DllImport("user32.dll")]
+    [DllImport("user32.dll")]
     public static extern int DestroyIcon(IntPtr hIcon);
 
     private void Page_Loaded(object sender, RoutedEventArgs e)
